@@ -1,0 +1,12 @@
+/// <summary>
+/// Order matches the sheet rows and the animationFrameCounts entries; reordering breaks both.
+/// </summary>
+public enum AnimationPlayer
+{
+    UpIdle,
+    RightIdle,
+    DownIdle,
+    Up,
+    Right,
+    Down
+}

@@ -1,0 +1,32 @@
+using SFML.Graphics;
+using SFML.System;
+
+internal static class CollisionPlayerProjectile
+{
+    /// <summary>
+    /// True if any projectile overlaps the player. Nothing is removed here, so the caller has to
+    /// clear the list.
+    /// </summary>
+    public static bool CheckCollisionsWithProjectile(Player player, List<Projectile> projectiles)
+    {
+        bool result = false; // Initialize the variable
+
+        foreach (Projectile projectile in projectiles)
+        {
+            if (projectile.CollisionBox.Intersects(player.PlayerCollisionBox)) // Use the FloatRect struct for comparison
+            {
+                result = true; // Assign the value to the variable
+                  
+            }
+        }
+        if (result == true)
+        {
+            result = false;
+            return true;
+        }
+        else
+        {
+            return false;
+        }
+    }
+}
