@@ -96,26 +96,26 @@ public class Game
         window.SetView(view); // Utilisation de window au lieu de renderWindow
 
         // Chargement des textures
-        assetManager.LoadTexture("playerARROW", ".\\Assets\\PlayerCap.png");
-        assetManager.LoadTexture("background", ".\\Assets\\backcoffee.png");
-        assetManager.LoadTexture("playerWASD", ".\\Assets\\PlayerTie.png");
-        assetManager.LoadTexture("Projectile", ".\\Assets\\projectiledrawn.png");
-        assetManager.LoadTexture("Heart", ".\\Assets\\heartdrawn.png");
-        assetManager.LoadTexture("Start", ".\\Assets\\StartScreen.jpg");
-        assetManager.LoadTexture("PowerUp", ".\\Assets\\PowerUpIcon.png");
-        assetManager.LoadTexture("Ammos", ".\\Assets\\AmmoPackSprite.png"); //ladybug Icon
-        assetManager.LoadTexture("EndscreenTie", ".\\Assets\\EndScreenTie.jpg");
-        assetManager.LoadTexture("EndscreenCap", ".\\Assets\\EndScreenCap.jpg");
+        assetManager.LoadTexture("playerARROW", "./Assets/PlayerCap.png");
+        assetManager.LoadTexture("background", "./Assets/backcoffee.png");
+        assetManager.LoadTexture("playerWASD", "./Assets/PlayerTie.png");
+        assetManager.LoadTexture("Projectile", "./Assets/projectiledrawn.png");
+        assetManager.LoadTexture("Heart", "./Assets/heartdrawn.png");
+        assetManager.LoadTexture("Start", "./Assets/StartScreen.jpg");
+        assetManager.LoadTexture("PowerUp", "./Assets/PowerUpIcon.png");
+        assetManager.LoadTexture("Ammos", "./Assets/AmmoPackSprite.png"); //ladybug Icon
+        assetManager.LoadTexture("EndscreenTie", "./Assets/EndScreenTie.jpg");
+        assetManager.LoadTexture("EndscreenCap", "./Assets/EndScreenCap.jpg");
 
         //son
-        assetManager.LoadSoundBuffer("deathSound", ".\\Assets\\death.wav");
-        assetManager.LoadSoundBuffer("bounce", ".\\Assets\\bounce.wav");
-        assetManager.LoadSoundBuffer("Projectile_sound", ".\\Assets\\projectile_sound.wav");
-        assetManager.LoadSoundBuffer("Equip", ".\\Assets\\equip.wav");
+        assetManager.LoadSoundBuffer("deathSound", "./Assets/death.wav");
+        assetManager.LoadSoundBuffer("bounce", "./Assets/bounce.wav");
+        assetManager.LoadSoundBuffer("Projectile_sound", "./Assets/projectile_sound.wav");
+        assetManager.LoadSoundBuffer("Equip", "./Assets/equip.wav");
         // Chargement des polices
-        assetManager.LoadFont("font", "C:\\Windows\\Fonts\\ftltlt.ttf");
+        assetManager.LoadFont("font", "./Assets/DejaVuSans.ttf");
         // Chargement de la musique
-        assetManager.LoadMusic("Background_music", ".\\Assets\\background_rock.ogg");
+        assetManager.LoadMusic("Background_music", "./Assets/background_rock.ogg");
 
         // Chargement du rectangle transparent
         startRect = new RectangleShape(new Vector2f(283, 108));
@@ -133,11 +133,11 @@ public class Game
             string filename;
             if (i < 10)
             {
-                filename = $"Assets\\Frames\\frame_0{i}_delay-0.13s.png";
+                filename = $"Assets/Frames/frame_0{i}_delay-0.13s.png";
             }
             else
             {
-                filename = $"Assets\\Frames\\frame_{i}_delay-0.13s.png";
+                filename = $"Assets/Frames/frame_{i}_delay-0.13s.png";
             }
             frames[i] = new Image(filename);
         }

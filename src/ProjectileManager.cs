@@ -52,6 +52,7 @@ public class ProjectileManager : GameObject
                     Hud.ammoWASD--;
 
                     Game.playerWASD.Shoot();
+                    projectile_sound.Play();
                     // The latch is set only after a real shot, so pressing while blocked lets a
                     // shot fire as soon as the block clears with the key still held.
                     isShootingWASD = true;
@@ -73,6 +74,7 @@ public class ProjectileManager : GameObject
                     Hud.ammoARROW--;
 
                     Game.playerARROW.Shoot();
+                    projectile_sound.Play();
                     isShootingARROW = true;
                 }
             }
