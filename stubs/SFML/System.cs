@@ -6,7 +6,7 @@ using System.Runtime.InteropServices;
 namespace SFML.System
 {
     [StructLayout(LayoutKind.Sequential)]
-    public struct Vector2f : IEquatable<Vector2f>
+    public struct Vector2f
     {
         public float X;
         public float Y;
@@ -24,10 +24,8 @@ namespace SFML.System
         public static bool operator !=(Vector2f a, Vector2f b) => !(a == b);
         public static explicit operator Vector2f(Vector2u v) => new Vector2f(v.X, v.Y);
 
-        public bool Equals(Vector2f other) => this == other;
         public override bool Equals(object? obj) => obj is Vector2f other && this == other;
         public override int GetHashCode() => HashCode.Combine(X, Y);
-        public override string ToString() => $"[Vector2f] X({X}) Y({Y})";
     }
 
     [StructLayout(LayoutKind.Sequential)]
@@ -35,12 +33,6 @@ namespace SFML.System
     {
         public int X;
         public int Y;
-
-        public Vector2i(int x, int y)
-        {
-            X = x;
-            Y = y;
-        }
     }
 
     [StructLayout(LayoutKind.Sequential)]
