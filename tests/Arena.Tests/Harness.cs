@@ -158,7 +158,7 @@ static class Harness
         return thread;
     }
 
-    public static string WindowId() => Xdo("search --name \"Clutch this\"").Trim().Split('\n').Last();
+    public static string WindowId() => Xdo("search --onlyvisible --name .").Trim().Split('\n').Last();
 
     [DllImport("libX11.so.6")] static extern IntPtr XOpenDisplay(IntPtr name);
     [DllImport("libX11.so.6")] static extern long XInternAtom(IntPtr display, string name, bool onlyIfExists);
