@@ -18,9 +18,8 @@ public class EndScreen
     }
     public void Draw(RenderWindow window, int HeartWASD)
     {
-        // Only exactly zero WASD hearts shows the Cap image; any other count, even negative, shows
-        // Tie.
-        if (HeartWASD == 0)
+        // Zero or fewer WASD hearts shows the Cap image; any other count shows Tie.
+        if (HeartWASD <= 0)
         {
             window.Draw(endscreenCapSprite);
         }

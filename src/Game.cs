@@ -25,9 +25,10 @@ public class Game
     public static Sound equipSound; // son qui se déclenche quand un power up est équiper
 
     /// <summary>
-    /// Each hit takes exactly one heart, so reaching 0 for either player ends the round.
+    /// Each hit takes exactly one heart, so reaching 0 for either player ends the round. Hits still
+    /// count during game over, so a count below 0 keeps it over.
     /// </summary>
-    private bool IsGameOver => HeartARROW == 0 || HeartWASD == 0;
+    private bool IsGameOver => HeartARROW <= 0 || HeartWASD <= 0;
     //GameObject
     public List<GameObject> gameObjects = new List<GameObject>();
     private Sprite bgSprite;
@@ -217,8 +218,6 @@ public class Game
 
         while (window.IsOpen)
         {
-            // The first frame after PlayFrames also includes the roughly 1.9 s the animation
-            // blocked.
             float deltaTime = clock.Restart().AsSeconds();
 
             HandleEvents();
@@ -254,6 +253,9 @@ public class Game
                     {
                         // Afficher les frames ici
                         PlayFrames(window);
+                        // The animation blocked the loop for about 1.9 s, which the first round
+                        // frame must not count.
+                        clock.Restart();
 
                         //start the scene
                         checkplayframes = true;
@@ -560,17 +562,18 @@ public class Game
             window.DispatchEvents(); // Permettre à la fenêtre de traiter les événements
             if (clock.ElapsedTime.AsSeconds() >= 0.04f)
             {
-                currentFrame++;
                 clock.Restart();
                 if (currentFrame < frames.Length)
                 {
-                    Sprite sprite = new Sprite(new Texture(frames[currentFrame]));
+                    using Texture frameTexture = new Texture(frames[currentFrame]);
+                    Sprite sprite = new Sprite(frameTexture);
                     sprite.Position = new Vector2f(0, 0);
                     window.Clear();
                     window.Draw(bgSprite);
                     window.Draw(sprite);
                     window.Display();
                 }
+                currentFrame++;
             }
             else
             {

@@ -95,7 +95,7 @@ namespace SFML.Graphics
         [DllImport("csfml-graphics")] static extern IntPtr sfImage_createFromFile(string filename);
     }
 
-    public class Texture
+    public class Texture : IDisposable
     {
         internal readonly IntPtr Handle;
 
@@ -116,10 +116,13 @@ namespace SFML.Graphics
 
         public Vector2u Size => sfTexture_getSize(Handle);
 
+        public void Dispose() => sfTexture_destroy(Handle);
+
         [DllImport("csfml-graphics")] static extern IntPtr sfTexture_createFromFile(string filename, IntPtr area);
         [DllImport("csfml-graphics")] static extern IntPtr sfTexture_createFromImage(IntPtr image, IntPtr area);
         [DllImport("csfml-graphics")] static extern IntPtr sfTexture_copy(IntPtr texture);
         [DllImport("csfml-graphics")] static extern Vector2u sfTexture_getSize(IntPtr texture);
+        [DllImport("csfml-graphics")] static extern void sfTexture_destroy(IntPtr texture);
     }
 
     public class Font

@@ -95,6 +95,18 @@ public class RuleTests
         Assert.Equal((2, 3), (Game.HeartWASD, Game.HeartARROW));
     });
 
+    [Fact]
+    public void AHitDuringGameOverKeepsTheEndScreen() => Do(() =>
+    {
+        Fresh();
+        Game.HeartWASD = 0;
+        Shot(1, 0, 150, 900);
+        Step(0.001f);
+        Step(0.001f);
+        Draw();
+        Assert.True(Shows(960, 540, 96, 0, 96), "the Cap end screen");
+    });
+
     [Theory]
     [InlineData(7, 3, 7, 4, 0)] // WASD at the cap leaves it to ARROW
     [InlineData(5, 3, 6, 3, 0)] // both below: WASD is checked first
