@@ -563,16 +563,13 @@ public class Game
             if (clock.ElapsedTime.AsSeconds() >= 0.04f)
             {
                 clock.Restart();
-                if (currentFrame < frames.Length)
-                {
-                    using Texture frameTexture = new Texture(frames[currentFrame]);
-                    Sprite sprite = new Sprite(frameTexture);
-                    sprite.Position = new Vector2f(0, 0);
-                    window.Clear();
-                    window.Draw(bgSprite);
-                    window.Draw(sprite);
-                    window.Display();
-                }
+                using Texture frameTexture = new Texture(frames[currentFrame]);
+                Sprite sprite = new Sprite(frameTexture);
+                sprite.Position = new Vector2f(0, 0);
+                window.Clear();
+                window.Draw(bgSprite);
+                window.Draw(sprite);
+                window.Display();
                 currentFrame++;
             }
             else
