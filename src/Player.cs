@@ -1,5 +1,4 @@
 using System;
-using System.Runtime;
 using SFML.Graphics;
 using SFML.System;
 using SFML.Window;
@@ -58,7 +57,7 @@ public class Player : GameObject
     /// True while velocity is at base speed; it ensures the doubling happens once per boost and not
     /// every frame.
     /// </summary>
-    private bool isFast = true;
+    private bool isBaseSpeed = true;
     
     // Projectile stuff
     private int spriteScale = 3;
@@ -121,9 +120,8 @@ public class Player : GameObject
             6, //Down
         };   
 
-        // Cuts one cell out of an 8 x 6 sheet; the second assignment rebuilds the same rect.
-        playerSprite.TextureRect = new IntRect(0, 0, (int)playerTexture.Size.X / 8, (int)playerTexture.Size.Y / 6);
-        playerSprite.TextureRect = new IntRect(0, 0, playerSprite.TextureRect.Width, playerSprite.TextureRect.Height);
+        // Cuts one cell out of an 8 x 6 sheet.
+        playerSprite.TextureRect = new IntRect(0, 0, (int)playerTexture.Size.X / PLAYER_TILING_X, (int)playerTexture.Size.Y / PLAYER_TILING_Y);
     }
 
     const int PLAYER_TILING_X = 8;
@@ -138,14 +136,14 @@ public class Player : GameObject
 
         // Edge-triggered on the boost flag: entering doubles velocity (300 to 600), leaving resets
         // it to 300.
-        if(Game.boolGoFast && isFast)    
+        if(Game.boolGoFast && isBaseSpeed)    
         {
             velocity = velocity * 2;
-            isFast = false;
-        }else if(!Game.boolGoFast && !isFast)
+            isBaseSpeed = false;
+        }else if(!Game.boolGoFast && !isBaseSpeed)
         {
             velocity = 300;
-            isFast = true;
+            isBaseSpeed = true;
         }
         
         // Hitbox is offset into the sprite body; with a negative X scale the width term turns
@@ -263,13 +261,13 @@ public class Player : GameObject
 
         // Column = whole frames elapsed modulo this row's frame count, times the cell width; e.g.
         // animationTime 13.4 on Right (8 frames) gives column 5.
-        var width = (int)animationTime % animationFrameCounts[(int)currentAnimation] * playerSprite.TextureRect.Width; 
+        var x = (int)animationTime % animationFrameCounts[(int)currentAnimation] * playerSprite.TextureRect.Width; 
         // Row = enum index, matching the sheet row order.
-        var height = (int)currentAnimation * playerSprite.TextureRect.Height;
+        var y = (int)currentAnimation * playerSprite.TextureRect.Height;
 
         playerSprite.TextureRect = new IntRect(
-            (int)width, 
-            (int)height, 
+            x, 
+            y, 
             playerSprite.TextureRect.Width, 
             playerSprite.TextureRect.Height
         );                       
@@ -285,8 +283,8 @@ public class Player : GameObject
  /*                   Player movement and animation                            */
 /*============================================================================*/
   /* The distinction between the cases "invert direction" or "normal direction" 
-    serve to make movement the same on both sides. When the game engine is rotated
-    (MyTerrain.TilemapLoad()), the input controls of the player characters must be rotated accordingly,
+    serve to make movement the same on both sides. When the controls are inverted
+    (the INVERT power-up, Game.boolInvertDir), the input controls of the player characters must be rotated accordingly,
     each player character individually.  
   */
 
@@ -374,7 +372,7 @@ public class Player : GameObject
     normalized vector. To prevent that the projectiles are created if the player is moving 
     right against a wall, a offsetY for the horizontal look directions and vise versa was made.  
     
-    When the camera is rotated (MyTerrain.TilemapLoad()), the lookingDirection must 
+    When the controls are inverted (the INVERT power-up, Game.boolInvertDir), the lookingDirection must 
     be inverted so that the player can shoot in "true" desired direction.
     */
     public void Shoot()
@@ -502,8 +500,7 @@ public class Player : GameObject
     // Get Direction if function is called
     public Vector2f GetPlayerDirection()
     {
-        int lookDir = lookingDirection;
-        return GetPlayerDirectionVector(lookDir);
+        return GetPlayerDirectionVector(lookingDirection);
     }
      
     // Make it possible for the player to shoot the see-through box 

@@ -59,7 +59,6 @@ public class Projectile : GameObject
         // Scale becomes 0.2 here, but Update resets it to projectileSize (0.1) on the first frame
         // for the eight listed directions.
         projectileSprite.Scale *= 2;
-        projectileSprite.TextureRect = new IntRect(0, 0, projectileSprite.TextureRect.Width, projectileSprite.TextureRect.Height);
     }
 
     public override void Update(float deltaTime)
