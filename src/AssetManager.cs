@@ -80,8 +80,8 @@ public class AssetManager
         // SFML Music streams from its file, so the file has to stay readable while it plays.
         if (!bgmusic.ContainsKey(name))
         {
-            Music soundBuffer = new Music(filename);
-            bgmusic.Add(name, soundBuffer);
+            Music music = new Music(filename);
+            bgmusic.Add(name, music);
         }
     }
 

@@ -72,10 +72,7 @@ public class Game
 
     public Game()
     {
-        var vm = new VideoMode(windowWidth, windowHeight);
-        string title = "Clutch this";
-        var styles = Styles.Fullscreen;
-        window = new RenderWindow(vm, title, styles); // Use 'window' without declaring it
+        window = new RenderWindow(new VideoMode(windowWidth, windowHeight), "Clutch this", Styles.Fullscreen);
 
         // Abonnez-vous à l'événement Closed
         window.Closed += OnWindowClose;
@@ -94,7 +91,7 @@ public class Game
         // starts as one pixel. Clicks go through MapPixelToCoords, so the button rectangles stay
         // in world units.
         View view = new View(new Vector2f(window.Size.X / 2, window.Size.Y / 2), (Vector2f)window.Size);
-        window.SetView(view); // Utilisation de window au lieu de renderWindow
+        window.SetView(view);
 
         // Chargement des textures
         assetManager.LoadTexture("playerARROW", "./Assets/PlayerCap.png");
@@ -129,7 +126,7 @@ public class Game
         exitEndRect.Position = new Vector2f(168, 602);
         // Charger les images de la séquence
         frames = new Image[47];
-        for (int i = 0; i < 47; i++)
+        for (int i = 0; i < frames.Length; i++)
         {
             string filename;
             if (i < 10)
@@ -483,7 +480,7 @@ public class Game
     {
         // 1920 / 1080 ≈ 1.778. A 1000x1000 resize gives a width of 1777, which is wider than 1000,
         // so the result is 1000x562.
-        float sizeAspect = (float)windowWidth / (float)windowHeight; // On récupère le format 16/9 par la taille de la résolution
+        float sizeAspect = (float)windowWidth / windowHeight; // On récupère le format 16/9 par la taille de la résolution
         int newWidth = (int)(e.Height * sizeAspect);
         int newHeight = (int)e.Height;
 
@@ -536,11 +533,11 @@ public class Game
     public void ResetPosition()
     {
         playerARROW.PlayerSprite.Position = new Vector2f(1800, 150);
-        Hud.ammoARROW = 7;
+        Hud.ammoARROW = Hud.ammoCAP;
         playerARROW.currentAnimation = AnimationPlayer.DownIdle;
         playerARROW.lookingDirection = 4;
         playerWASD.PlayerSprite.Position = new Vector2f(150, 900);
-        Hud.ammoWASD = 7;
+        Hud.ammoWASD = Hud.ammoCAP;
         playerWASD.currentAnimation = AnimationPlayer.UpIdle;
         playerWASD.lookingDirection = 2;
     }
