@@ -9,24 +9,15 @@ internal static class CollisionPlayerProjectile
     /// </summary>
     public static bool CheckCollisionsWithProjectile(Player player, List<Projectile> projectiles)
     {
-        bool result = false; // Initialize the variable
+        bool result = false;
 
         foreach (Projectile projectile in projectiles)
         {
-            if (projectile.CollisionBox.Intersects(player.PlayerCollisionBox)) // Use the FloatRect struct for comparison
+            if (projectile.CollisionBox.Intersects(player.PlayerCollisionBox))
             {
-                result = true; // Assign the value to the variable
-                  
+                result = true;
             }
         }
-        if (result == true)
-        {
-            result = false;
-            return true;
-        }
-        else
-        {
-            return false;
-        }
+        return result;
     }
 }
