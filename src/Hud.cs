@@ -106,8 +106,7 @@ public class Hud
         if (Game.boolDelBackg == true)
         {
             powerUpText.DisplayedString = "DARKNESS!!!";
-            // The colour change is never reverted here, so the ammo text stays white after the
-            // darkness ends.
+            // Game.ResetGame, which ends the darkness, turns the ammo text back to black.
             ammoARROWText.FillColor = SFML.Graphics.Color.White;
             ammoWASDText.FillColor = SFML.Graphics.Color.White;
             window.Draw(powerUpText);
